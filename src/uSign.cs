@@ -35,6 +35,15 @@ namespace WORD2013
         Boolean isTimeStamp = false;
         Boolean isLock = false;
         float scale = 0;
+
+        public uSign()
+        {
+            InitializeComponent();
+            sn = new Sign();
+            signPoints = new List<Point>();
+            doc = Globals.ThisAddIn.Application.ActiveDocument;
+        }
+
         private void OnSSignEvent(List<Point> points)
         {
             drawPoints.Clear();
@@ -280,6 +289,46 @@ namespace WORD2013
             }
             panelSign.Invalidate();
         }
+        private void button2_Click(object sender, EventArgs e)
+        {
+            int w = panelSign.Width;
+            int h = panelSign.Height;
+            Bitmap bmp = new Bitmap(w, h);
+            Graphics g = Graphics.FromImage(bmp);
+            g.Clear(Color.White);
+            Pen pen = new Pen(Color.Black, comboBox1.SelectedIndex + 1);
+            for (int i = 0; i < signPoints.Count - 1; i++)
+            {
+                Point a = signPoints[i];
+                Point b = signPoints[i + 1];
+                if (!IsPenUp(a) && !IsPenUp(b))
+                {
+                    g.DrawLine(pen, a.X * w / 1024, a.Y * h / 1024, b.X * w / 1024, b.Y * h / 1024);
+                }
+            }
+            pen.Dispose();
+            g.Dispose();
+            string bmpFile = System.IO.Path.GetTempFileName();
+            string picFile = bmpFile + ".jpg";
+            bmp.Save(bmpFile, System.Drawing.Imaging.ImageFormat.Png);
+            bmp.Dispose();
+            GetThumbnail(bmpFile, picFile, h / 2, w / 2);
+
+            digestTmp = GetDocDigest();
+            ContentControl control = doc.ContentControls.Add(WdContentControlType.wdContentControlPicture, Globals.ThisAddIn.Application.Selection.Range);
+            control.Range.InlineShapes.AddPicture(picFile);
+            control.Tag = "sign";
+            control.Title = digestTmp + "!@#$%^&*()" + (isTimeStamp ? DateTime.Now.ToString() : "");
+            System.IO.File.Delete(bmpFile);
+            System.IO.File.Delete(picFile);
+            update_all_digest(GetDocDigest());
+            if (isLock)
+            {
+                doc.Protect(WdProtectionType.wdAllowOnlyReading);
+            }
+            Close();
+        }
+
         private void uSign_FormClosing(object sender, FormClosingEventArgs e)
         {
             sn.StopEventLoop();

@@ -71,6 +71,11 @@ namespace WORD2013
             }            
         }
 
+        private void Ribbon1_Load(object sender, RibbonUIEventArgs e)
+        {
+            Globals.ThisAddIn.Application.WindowSelectionChange += new ApplicationEvents4_WindowSelectionChangeEventHandler(App_WindowSelectionChange);
+        }
+
         private void App_WindowSelectionChange(Microsoft.Office.Interop.Word.Selection Sel)
         {
             try
