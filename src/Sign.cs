@@ -9,6 +9,7 @@ namespace WORD2013
     // The pad's session: polls the pad on the UI thread and hands on the points that arrived.
     public class Sign
     {
+        // The driver DLL of this process's bitness, which is Word's.
         private static readonly bool is32 = IntPtr.Size == 4;
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         private readonly uSign300.POINT[] buffer = new uSign300.POINT[64];
