@@ -46,8 +46,8 @@ namespace WORD2013
             }
             System.Security.Cryptography.MD5CryptoServiceProvider md5Hasher = new System.Security.Cryptography.MD5CryptoServiceProvider();
             byte[] toData = System.Text.Encoding.Unicode.GetBytes(data);
-            byte[] hashedPassword = md5Hasher.ComputeHash(toData);
-            string MDString = System.Text.Encoding.Unicode.GetString(hashedPassword);
+            byte[] hashedData = md5Hasher.ComputeHash(toData);
+            string MDString = System.Text.Encoding.Unicode.GetString(hashedData);
             return MDString;
         }
         private void update_all_digest(string dig, Microsoft.Office.Tools.Word.Document doc)
@@ -59,8 +59,8 @@ namespace WORD2013
                 {
                     if (c.Tag != null && c.Tag == "sign")//sgin tag
                     {
-                        int len_tm = c.Title.IndexOf("!@#$%^&*()");
-                        string dig_tm = c.Title.Substring(len_tm + 10);
+                        int index_tm = c.Title.IndexOf("!@#$%^&*()");
+                        string dig_tm = c.Title.Substring(index_tm + 10);
                         string dig_real = c.Title.Substring(0, c.Title.Length - 10 - dig_tm.Length);
                         if (digestTmp == dig_real)
                         {

@@ -44,7 +44,7 @@ namespace WORD2013
             doc = Globals.ThisAddIn.Application.ActiveDocument;
         }
 
-        private void OnSSignEvent(List<Point> points)
+        private void OnSignEvent(List<Point> points)
         {
             drawPoints.Clear();
             // Add the sign points to all sign point
@@ -97,8 +97,8 @@ namespace WORD2013
                             n.X += panelSign.Location.X;
                             n.Y += panelSign.Location.Y - 20;
 
-                            uSign300.POINT aa = new uSign300.POINT();
-                            uSign300.MoveToEx(hDC, p.X, p.Y, ref aa);
+                            uSign300.POINT previous = new uSign300.POINT();
+                            uSign300.MoveToEx(hDC, p.X, p.Y, ref previous);
                             uSign300.LineTo(hDC, n.X,n.Y);
                         }
                     }
@@ -140,8 +140,8 @@ namespace WORD2013
                                 n.X += panelSign.Location.X;
                                 n.Y += panelSign.Location.Y - 5;
 
-                                uSign300.POINT aa = new uSign300.POINT();
-                                uSign300.MoveToEx(hDC, p.X, p.Y, ref aa);
+                                uSign300.POINT previous = new uSign300.POINT();
+                                uSign300.MoveToEx(hDC, p.X, p.Y, ref previous);
                                 uSign300.LineTo(hDC, n.X, n.Y);
                             }
                         }
@@ -180,8 +180,8 @@ namespace WORD2013
                                 n.Y = (int)(short)(n.Y * (h / 1024.0));
                                 n.X += panelSign.Location.X;
                                 n.Y += panelSign.Location.Y - 5;
-                                uSign300.POINT aa = new uSign300.POINT();
-                                uSign300.MoveToEx(hDC, p.X, p.Y, ref aa);
+                                uSign300.POINT previous = new uSign300.POINT();
+                                uSign300.MoveToEx(hDC, p.X, p.Y, ref previous);
                                 uSign300.LineTo(hDC, n.X, n.Y);
                             }
 
@@ -272,7 +272,7 @@ namespace WORD2013
             }
             sn.StopEventLoop();
             sn.StartEventLoop();
-            sn.SignEvent += OnSSignEvent;
+            sn.SignEvent += OnSignEvent;
             comboBox1.SelectedIndex = 1;
         }
 
@@ -428,8 +428,8 @@ namespace WORD2013
             }
             System.Security.Cryptography.MD5CryptoServiceProvider md5Hasher = new System.Security.Cryptography.MD5CryptoServiceProvider();
             byte[] toData = System.Text.Encoding.Unicode.GetBytes(data);
-            byte[] hashedPassword = md5Hasher.ComputeHash(toData);
-            string MDString = System.Text.Encoding.Unicode.GetString(hashedPassword);
+            byte[] hashedData = md5Hasher.ComputeHash(toData);
+            string MDString = System.Text.Encoding.Unicode.GetString(hashedData);
             return MDString;
         }
         private void update_all_digest(string dig)
@@ -441,8 +441,8 @@ namespace WORD2013
                 {
                     if (c.Tag != null && c.Tag == "sign")//sgin tag
                     {
-                        int len_tm = c.Title.IndexOf("!@#$%^&*()");
-                        string dig_tm = c.Title.Substring(len_tm + 10);
+                        int index_tm = c.Title.IndexOf("!@#$%^&*()");
+                        string dig_tm = c.Title.Substring(index_tm + 10);
                         string dig_real = c.Title.Substring(0, c.Title.Length - 10 - dig_tm.Length);
                         if (digestTmp == dig_real)
                         {
