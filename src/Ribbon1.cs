@@ -47,8 +47,7 @@ namespace WORD2013
             System.Security.Cryptography.MD5CryptoServiceProvider md5Hasher = new System.Security.Cryptography.MD5CryptoServiceProvider();
             byte[] toData = System.Text.Encoding.Unicode.GetBytes(data);
             byte[] hashedData = md5Hasher.ComputeHash(toData);
-            string MDString = System.Text.Encoding.Unicode.GetString(hashedData);
-            return MDString;
+            return System.Text.Encoding.Unicode.GetString(hashedData);
         }
         private void update_all_digest(string dig, Microsoft.Office.Tools.Word.Document doc)
         {

@@ -24,8 +24,8 @@ namespace WORD2013
         Pen p;
         int current_count = 0;
 
-        IntPtr m_hPrevPen = new IntPtr(0);
-        IntPtr m_hpen = new IntPtr(0);
+        IntPtr m_hPrevPen = IntPtr.Zero;
+        IntPtr m_hpen = IntPtr.Zero;
         Point lastPoint;
 
         Boolean firstTime=true;
@@ -82,8 +82,8 @@ namespace WORD2013
                     if (!IsPenUp(p))
                     {
                         Point n = signPoints[i + 1];
-                        p.X = (int)(short)(p.X * (w / 1024.0));
-                        p.Y = (int)(short)(p.Y * (h / 1024.0));
+                        p.X = (int)(p.X * (w / 1024.0));
+                        p.Y = (int)(p.Y * (h / 1024.0));
                         p.X += panelSign.Location.X;
                         p.Y += panelSign.Location.Y - 20;
                         if (IsPenUp(n))
@@ -92,8 +92,8 @@ namespace WORD2013
                         }
                         else
                         {
-                            n.X = (int)(short)(n.X * (w / 1024.0));
-                            n.Y = (int)(short)(n.Y * (h / 1024.0));
+                            n.X = (int)(n.X * (w / 1024.0));
+                            n.Y = (int)(n.Y * (h / 1024.0));
                             n.X += panelSign.Location.X;
                             n.Y += panelSign.Location.Y - 20;
 
@@ -125,8 +125,8 @@ namespace WORD2013
                         if (!IsPenUp(p))
                         {
                             Point n = signPoints[i + 1];
-                            p.X = (int)(short)(p.X * (w / 1024.0));
-                            p.Y = (int)(short)(p.Y * (h / 1024.0));
+                            p.X = (int)(p.X * (w / 1024.0));
+                            p.Y = (int)(p.Y * (h / 1024.0));
                             p.X += panelSign.Location.X;
                             p.Y += panelSign.Location.Y - 5;
                             if (IsPenUp(n))
@@ -135,8 +135,8 @@ namespace WORD2013
                             }
                             else
                             {
-                                n.X = (int)(short)(n.X * (w / 1024.0));
-                                n.Y = (int)(short)(n.Y * (h / 1024.0));
+                                n.X = (int)(n.X * (w / 1024.0));
+                                n.Y = (int)(n.Y * (h / 1024.0));
                                 n.X += panelSign.Location.X;
                                 n.Y += panelSign.Location.Y - 5;
 
@@ -166,8 +166,8 @@ namespace WORD2013
                         if (!IsPenUp(p))
                         {
                             Point n = signPoints[i + 1];
-                            p.X = (int)(short)(p.X * (w / 1024.0));
-                            p.Y = (int)(short)(p.Y * (h / 1024.0));
+                            p.X = (int)(p.X * (w / 1024.0));
+                            p.Y = (int)(p.Y * (h / 1024.0));
                             p.X += panelSign.Location.X;
                             p.Y += panelSign.Location.Y - 5;
                             if (IsPenUp(n))
@@ -176,8 +176,8 @@ namespace WORD2013
                             }
                             else
                             {
-                                n.X = (int)(short)(n.X * (w / 1024.0));
-                                n.Y = (int)(short)(n.Y * (h / 1024.0));
+                                n.X = (int)(n.X * (w / 1024.0));
+                                n.Y = (int)(n.Y * (h / 1024.0));
                                 n.X += panelSign.Location.X;
                                 n.Y += panelSign.Location.Y - 5;
                                 uSign300.POINT previous = new uSign300.POINT();
@@ -429,8 +429,7 @@ namespace WORD2013
             System.Security.Cryptography.MD5CryptoServiceProvider md5Hasher = new System.Security.Cryptography.MD5CryptoServiceProvider();
             byte[] toData = System.Text.Encoding.Unicode.GetBytes(data);
             byte[] hashedData = md5Hasher.ComputeHash(toData);
-            string MDString = System.Text.Encoding.Unicode.GetString(hashedData);
-            return MDString;
+            return System.Text.Encoding.Unicode.GetString(hashedData);
         }
         private void update_all_digest(string dig)
         {
